@@ -1,0 +1,65 @@
+// Stands in for the Unity engine: its AI, SceneManagement and UI modules.
+using System;
+
+namespace UnityEngine.AI
+{
+    public class NavMeshAgent : Behaviour
+    {
+        public float speed = 3.5f;
+        Vector3 destination;
+        bool hasPath;
+
+        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0;
+
+        public bool SetDestination(Vector3 target)
+        {
+            destination = target;
+            return hasPath = true;
+        }
+
+        // Walks straight to the destination.
+        internal void Move()
+        {
+            Vector3 way = destination - transform.position;
+            float step = speed * Time.deltaTime;
+            if (hasPath)
+                transform.position = way.magnitude <= step ? destination : transform.position + way * (step / way.magnitude);
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public int buildIndex;
+        public string name;
+    }
+
+    public static class SceneManager
+    {
+        public static Scene GetActiveScene() => new Scene { buildIndex = Engine.Active, name = Engine.Scenes[Engine.Active].name };
+        public static void LoadScene(int sceneBuildIndex) => Engine.Pending = sceneBuildIndex;
+        public static void LoadScene(string sceneName) => LoadScene(Array.FindIndex(Engine.Scenes, scene => scene.name == sceneName));
+        public static void LoadSceneAsync(string sceneName) => LoadScene(sceneName);
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Text : Behaviour
+    {
+        public string text;
+    }
+
+    public class Image : Behaviour
+    {
+        public float fillAmount = 1;
+    }
+
+    public class Button : Behaviour
+    {
+        public bool interactable = true;
+        public Action onClick;
+    }
+}
