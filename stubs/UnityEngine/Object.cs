@@ -106,7 +106,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
         internal List<Transform> children = new List<Transform>();
         Transform parentTransform;
@@ -143,5 +143,7 @@ namespace UnityEngine
         public Vector3 forward => rotation * Vector3.forward;
 
         public Transform Find(string name) => children.Find(child => child.name == name);
+
+        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 }
