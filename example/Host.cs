@@ -17,7 +17,7 @@ public static class Host
     // The object of that name, an active one first.
     public static GameObject Find(string name) => Engine.Objects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
 
-    // A tap on the active, interactable button of that name, then a frame.
+    // A tap on the active, interactable button of that name; a tap takes 0.1 s.
     public static bool Click(string name)
     {
         Button button = Engine.Objects.Where(o => o.name == name && o.activeInHierarchy).Select(o => o.GetComponent<Button>())
@@ -28,7 +28,7 @@ public static class Host
             return false;
         }
         button.onClick();
-        Engine.Step();
+        Wait(0.1f);
         return true;
     }
 
