@@ -38,6 +38,7 @@ public class HitCaution : MonoBehaviour
     IEnumerator Caution()
     {
         PlayerHealth -= DmgRate;
+        HealthImg.GetComponent<Image>().fillAmount = PlayerHealth * 0.01f;
         CautionImg.SetActive(true);
         yield return new WaitForSeconds(1f);
         CautionImg.SetActive(false);

@@ -69,7 +69,7 @@ public class LevelSelection : MonoBehaviour
         SoundManager.Instance.PlayBtnClick(SoundManager.Instance.BtnClick);
         if (PlayerPrefs.GetInt("Removeads") == 0)
         {
-
+            AdsManager.Instance.ShowLevelPauseCompleteQuitAds(AdsTypeAndDefaultSetting.LevelSelectionBack);
         }
         else
         {
@@ -85,7 +85,7 @@ public class LevelSelection : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("Removeads") == 0)
         {
-
+            AdsManager.Instance.ShowLevelPauseCompleteQuitAds(AdsTypeAndDefaultSetting.SettingBack);
         }
         else
         {

@@ -103,7 +103,7 @@ public class MainMenu : MonoBehaviour
                 break;
             case "NoAds":
                 Debug.Log("NoAds");
-                PlayerPrefs.SetInt("AdsOn", 1);
+                PlayerPrefs.SetInt("Removeads", 1);
                 break;
 
         }
