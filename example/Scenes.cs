@@ -144,6 +144,7 @@ public static class Scenes
         caution.PlayerHealth = 100;
         caution.DmgRate = 25;
         caution.SmokeFire = new[] { Obj("Smoke", bus.transform), Obj("Fire", bus.transform) };
+        bus.transform.position = new Vector3(10, 0, -10);
 
         manager.Levels = new GameObject[20];
         manager.IdleGroupIndex = new int[20];

@@ -83,13 +83,9 @@ namespace UnityEngine
         public bool loop;
         public float volume = 1;
 
-        public void Play()
-        {
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-        }
+        // Sound is not played here, only named.
+        public void Play() => Debug.Log("[audio] " + clip.name);
+        public void PlayOneShot(AudioClip clip) => Debug.Log("[audio] " + clip.name);
     }
 
     public static class Application
