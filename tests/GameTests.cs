@@ -305,6 +305,9 @@ public class GameTests
             Hit();
         Host.Click("Revive");
         Assert.Equal((1f, 100f, 1f), (Time.timeScale, Caution.PlayerHealth, HealthBar.fillAmount));
+        float timeLeft = Timer.Instance.totalTimeSec;
+        Host.Wait(1);
+        Assert.Equal(timeLeft - 1, Timer.Instance.totalTimeSec, 1);
     }
 
     [Fact]
