@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Host
 {
-    public const float BusSpeed = 10;
+    const float BusSpeed = 10;
 
     public static void Start() => Engine.Start(Scenes.All);
 
@@ -18,18 +18,17 @@ public static class Host
     public static GameObject Find(string name) => Engine.Objects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
 
     // A tap on the active, interactable button of that name; a tap takes 0.1 s.
-    public static bool Click(string name)
+    public static void Click(string name)
     {
         Button button = Engine.Objects.Where(o => o.name == name && o.activeInHierarchy).Select(o => o.GetComponent<Button>())
             .FirstOrDefault(b => b != null && b.enabled && b.interactable);
         if (button == null)
         {
             Console.WriteLine("no button " + name + " to tap here");
-            return false;
+            return;
         }
         button.onClick();
         Wait(0.1f);
-        return true;
     }
 
     // Drives the bus straight to (x, 0, z) until it arrives, is held, loses its controls, time slows, or 60 s pass.
@@ -47,9 +46,8 @@ public static class Host
             Vector3 way = target - bus.transform.position;
             if (way.magnitude < 0.001f || bus.GetComponent<Rigidbody>().isKinematic || !controls.activeInHierarchy || Time.timeScale < 1)
                 break;
-            float step = BusSpeed * Engine.FrameTime;
             bus.transform.rotation = Quaternion.Euler(0, (float)(Math.Atan2(way.x, way.z) * 180 / Math.PI), 0);
-            bus.transform.position = way.magnitude <= step ? target : bus.transform.position + way * (step / way.magnitude);
+            bus.transform.position = Vector3.MoveTowards(bus.transform.position, target, BusSpeed * Engine.FrameTime);
             Engine.Step();
         }
         Console.WriteLine("bus at " + bus.transform.position);

@@ -20,10 +20,8 @@ namespace UnityEngine.AI
         // Walks straight to the destination.
         internal void Move()
         {
-            Vector3 way = destination - transform.position;
-            float step = speed * Time.deltaTime;
             if (hasPath)
-                transform.position = way.magnitude <= step ? destination : transform.position + way * (step / way.magnitude);
+                transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
         }
     }
 }
