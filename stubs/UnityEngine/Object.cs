@@ -11,24 +11,21 @@ namespace UnityEngine
         public string name;
         internal bool destroyed;
 
+        // Destroys a GameObject with its children and components.
         public static void Destroy(Object obj)
         {
-            if (obj is GameObject gameObject)
-            {
-                foreach (Transform child in gameObject.transform.children.ToList())
-                    Destroy(child.gameObject);
-                foreach (Component component in gameObject.components)
-                    component.destroyed = true;
-                Engine.Objects.Remove(gameObject);
-            }
-            else if (obj is Component component)
-                component.gameObject.components.Remove(component);
+            GameObject gameObject = (GameObject)obj;
+            foreach (Transform child in gameObject.transform.children.ToList())
+                Destroy(child.gameObject);
+            foreach (Component component in gameObject.components)
+                component.destroyed = true;
+            Engine.Objects.Remove(gameObject);
             obj.destroyed = true;
         }
 
         public static void DontDestroyOnLoad(Object target)
         {
-            ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
+            ((GameObject)target).kept = true;
         }
 
         // A destroyed object counts as null, as in Unity.
