@@ -74,7 +74,7 @@ public class BarrierTrigger : MonoBehaviour
 		NavAgent.SetDestination(CarDoor.position);
 
 		// wait until the park man is 0.5 metre away from the car
-		yield return new WaitUntil(() => NavAgent.remainingDistance < 0.5f);
+		yield return new WaitUntil(() => !NavAgent.pathPending && NavAgent.remainingDistance < 0.5f);
 
 		Debug.Log("****distance is " + NavAgent.remainingDistance);
 

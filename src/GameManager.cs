@@ -57,7 +57,7 @@ public class GameManager : MonoBehaviour
         PlayerCar.transform.position = PlayerPos.position;
         PlayerCar.transform.rotation = PlayerPos.rotation;
         SoundManager.Instance.PlayBG(SoundManager.Instance.GPSound,0.5f);
-        if (PlayerPrefs.GetInt("IsSoundOn")==0)
+        if (PlayerPrefs.GetInt("IsSoundOn", 1)==0)
         {
             AudioListener.pause = true;
         }
@@ -173,7 +173,7 @@ public class GameManager : MonoBehaviour
                 SceneManager.LoadSceneAsync("GamePlay");
                 break;
             case "Resume":
-                AudioListener.pause = false;
+                AudioListener.pause = PlayerPrefs.GetInt("IsSoundOn", 1) == 0;
                 Time.timeScale = 1;
                 AdsManager.Instance.HideAdmobBannerAtBottomLeft();
                 LevelPausedBg.SetActive(false);
@@ -183,10 +183,10 @@ public class GameManager : MonoBehaviour
                 SceneManager.LoadScene("Splash");
                 break;
             case "Next":
-                // Advances both the selection counter and the saved index; the reloaded scene's
-                // Start reads the new index.
+                // Advances both the selection counter and the saved index, which stays at the last
+                // level; the reloaded scene's Start reads the new index.
                 LevelSelection.Currentlevel+=1;
-                PlayerPrefs.SetInt("LevelIndex", PlayerPrefs.GetInt("LevelIndex")+1);
+                PlayerPrefs.SetInt("LevelIndex", Math.Min(PlayerPrefs.GetInt("LevelIndex")+1, Levels.Length-1));
                 SceneManager.LoadScene("GamePlay");
                 break;
         }

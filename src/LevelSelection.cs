@@ -29,9 +29,8 @@ public class LevelSelection : MonoBehaviour
         Time.timeScale = 1;
         UpdatGui();
 
-        // A missing IsSoundOn reads as 0 here, so sound starts paused on this screen when no
-        // choice has been saved.
-        if (PlayerPrefs.GetInt("IsSoundOn") == 0)
+        // A missing IsSoundOn reads as on, as in the main menu.
+        if (PlayerPrefs.GetInt("IsSoundOn", 1) == 0)
         {
             AudioListener.pause = true;
         }

@@ -15,8 +15,7 @@ public class MainMenu : MonoBehaviour
     {
         Time.timeScale = 1;
         AdsManager.Instance.HideAdmobBannerAtBottomRight();
-        // A missing IsSoundOn counts as on here, while LevelSelection reads a missing value as
-        // off.
+        // A missing IsSoundOn counts as on, here as in LevelSelection and GamePlay.
         if (PlayerPrefs.GetInt("IsSoundOn", 1) == 0)
         {
             AudioListener.pause = true;

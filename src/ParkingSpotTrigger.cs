@@ -53,10 +53,11 @@ public class ParkingSpotTrigger : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs for any collider that stays inside, not only the Player tag.
+    /// Runs only for the Player tag, as enter and exit do.
     /// </summary>
     private void OnTriggerStay(Collider other)
     {
+        if (!other.CompareTag("Player")) return;
         float dist = Vector3.Distance(other.transform.position, transform.position);
         float angle = Vector3.Angle(other.transform.forward, transform.forward);
         Debug.Log("angle ********" + angle);

@@ -87,7 +87,7 @@ public class GameTests
     public void PlayGoesToLevelSelection()
     {
         ToLevels();
-        Assert.Equal("LevelSelection", Scene);
+        Assert.Equal(("LevelSelection", false), (Scene, AudioListener.pause));
     }
 
     [Fact]
@@ -190,7 +190,7 @@ public class GameTests
         Host.Click("Bus1");
         Assert.Equal(new[] { "Level5" }, GameManager.Instance.Levels.Where(level => level.activeSelf).Select(level => level.name));
         Assert.Equal(Host.Find("Level5").transform.Find("PlayerPos").position, Bus.position);
-        Assert.Equal((0f, true), (Time.timeScale, Shown("ObjectiveBg")));
+        Assert.Equal((0f, true, false), (Time.timeScale, Shown("ObjectiveBg"), AudioListener.pause));
         Assert.Equal(GameManager.Instance.ObjStr[0], GameManager.Instance.ObjText.text);
         Host.Click("OkObj");
         Assert.Equal((1f, false), (Time.timeScale, Shown("ObjectiveBg")));
@@ -225,7 +225,9 @@ public class GameTests
         Assert.Equal((17.2f, true, false), ((float)Math.Round(Bus.position.z, 1), body.isKinematic, Shown("Controls")));
         Host.Wait(1);
         Assert.True(Vector3.Distance(Host.Find("ParkingMan").transform.position, Bus.Find("CarDoor").position) < 0.5f);
-        Host.Wait(4);
+        Host.Wait(3.5f);
+        Assert.True(body.isKinematic);
+        Host.Wait(0.5f);
         Assert.Equal((false, true, true), (body.isKinematic, Host.Find("Barrier").GetComponent<Animator>().enabled, Shown("FadeImg")));
         Host.Wait(4);
         Assert.Equal((true, false, false), (Shown("Controls"), Shown("FadeImg"), Shown("ParkingMan")));
@@ -318,6 +320,14 @@ public class GameTests
         Park();
         Host.Click("Next");
         Assert.Equal((false, true, 1), (Host.Find("Level1").activeSelf, Host.Find("Level2").activeSelf, PlayerPrefs.GetInt("LevelIndex")));
+        PlayerPrefs.SetInt("LevelIndex", 19);
+        Host.Click("OkObj");
+        Host.Click("Pause");
+        Host.Click("Restart");
+        Host.Click("OkObj");
+        Park();
+        Host.Click("Next");
+        Assert.Equal((true, 19), (Host.Find("Level20").activeSelf, PlayerPrefs.GetInt("LevelIndex")));
     }
 
     [Fact]

@@ -9,18 +9,26 @@ namespace UnityEngine.AI
         Vector3 destination;
         bool hasPath;
 
+        public bool pathPending { get; private set; }
+
+        // Reads 0 until a path is found.
         public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0;
 
         public bool SetDestination(Vector3 target)
         {
             destination = target;
-            return hasPath = true;
+            return pathPending = true;
         }
 
-        // Walks straight to the destination.
+        // Finds the path on the agent's next step, then walks straight to the destination.
         internal void Move()
         {
-            if (hasPath)
+            if (pathPending)
+            {
+                pathPending = false;
+                hasPath = true;
+            }
+            else if (hasPath)
                 transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
         }
     }
