@@ -36,16 +36,13 @@ public class ParkingSpotTrigger : MonoBehaviour
         if (other.CompareTag("Player"))
         {
 
-            float dist = Vector3.Distance(other.transform.position, transform.position);
             float angle = Vector3.Angle(other.transform.forward , transform.forward);
             Debug.Log("angle *************"+angle);
             isTriggered = true;
 
-            float ang = Vector3.Angle(other.transform.forward, transform.forward);
-
             // Facing more than 100 degrees away from the spot's forward shows the turn-around hint
             // for two seconds.
-            if (ang>100)
+            if (angle>100)
             {
                 StartCoroutine(turn());
             }
@@ -70,7 +67,7 @@ public class ParkingSpotTrigger : MonoBehaviour
             {
                 // The fill shrinks with distance as dist * 0.2, so 5 units gives 1 and 2.5 gives
                 // 0.5.
-                FillImg.fillAmount = dist * 0.05f * 4;
+                FillImg.fillAmount = dist * 0.2f;
                 // Comp makes completion fire only once, though this check runs on every physics
                 // step.
                 if (dist <= MinDist && !Comp)
