@@ -42,10 +42,6 @@ public class MainMenu : MonoBehaviour
     }
     public void OnButtonClick(string BtnType)
     {
-        if (BtnType == "Privacy")
-        {
-            string url = "http://studio.example/privacy-policy-guidelines.html";
-        }
         switch (BtnType)
         {
             case "SoundOn":
@@ -75,12 +71,10 @@ public class MainMenu : MonoBehaviour
                 
                 break;
             case "RateUs":
-                string url1 = "https://play.google.com/store/apps/details?id=com.example.bus.parking";
-                Application.OpenURL(url1);
+                Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.bus.parking");
                 break;
             case "MoreApps":
-                string url2 = "https://play.google.com/store/apps/developer?id=Example%20Studio&hl=en";
-                Application.OpenURL(url2);
+                Application.OpenURL("https://play.google.com/store/apps/developer?id=Example%20Studio&hl=en");
                 break;
             case "Quit":
                 // When Removeads is 0 the dialog is not opened here; only the ad call runs.
