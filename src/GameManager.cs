@@ -116,8 +116,7 @@ public class GameManager : MonoBehaviour
 
         // The reward is twice the rounded timer value, e.g. a totalTimeSec of 37.6 rounds to 38
         // and pays 76 coins.
-        int Round = Mathf.RoundToInt(Timer.Instance.totalTimeSec);
-        int Reward = Round * 2;
+        int Reward = Mathf.RoundToInt(Timer.Instance.totalTimeSec) * 2;
         CoinsManager.Instance.AddCoins(Reward);
         CoinsText.text = "Coins :"+Reward;
 
@@ -256,7 +255,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void revive()
     {
-        UnityEngine.Time.timeScale = 1f;
+        Time.timeScale = 1f;
         PlayerCar.GetComponent<HitCaution>().PlayerHealth = 100;
         PlayerCar.GetComponent<HitCaution>().HealthImg.GetComponent<UnityEngine.UI.Image>().fillAmount = 1f;
     
